@@ -125,7 +125,8 @@ public class Bank : MonoBehaviour {
 		GameManager.manager.data.passbook.AddLine( print_time, passbooktype, deposit, GameManager.manager.data.bank_balance );
 		if(intrest_state == true) {
 			int intrest = (int)((float)GameManager.manager.data.bank_balance * (GameManager.manager.data.status.interest_per / 100f) ) ;
-			GameManager.manager.data.passbook.AddLine( print_time, Data.Passbook.Line.eTYPE.INTEREST, intrest, GameManager.manager.data.bank_balance + intrest);
+			GameManager.manager.data.AddBalance(intrest);
+			GameManager.manager.data.passbook.AddLine( print_time, Data.Passbook.Line.eTYPE.INTEREST, intrest, GameManager.manager.data.bank_balance);
 			passbook_index = GameManager.manager.data.passbook.line_list.Count-2;
 		}else{
 			passbook_index = GameManager.manager.data.passbook.line_list.Count-1;

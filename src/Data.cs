@@ -359,7 +359,7 @@ public class Data
 
 	public bool LevelUp(){
 		bool bLevelUp	= false;
-		while( bank_balance >= (long)next_balance ){	//このチェックにて一回でも通過したらレベルアップ
+		while( Level < LEVEL_MAX && bank_balance >= (long)next_balance ){	//このチェックにて一回でも通過したらレベルアップ
 			Level++;										//レベルアップ！
 			//ボーナスポイント付与
 			reminder_point++;
