@@ -137,7 +137,7 @@ public class Jobs : Play
 		PlayerPrefs.SetInt(Data.ID_GAME_POINT, 5);
 		Launch();
 		Tap("status");
-		foreach (string plus in new[] { "plus_coin_count", "plus_coin_timing", "plus_coin_per", "plus_intrest_timing", "plus_intrest_per" })
+		foreach (string plus in pluses)
 			Tap(plus);
 		Assert.Equal(0, data.reminder_point);
 		Assert.Equal("2枚", Text("status_coin_max_text"));

@@ -30,6 +30,8 @@ public abstract class Play : IDisposable
 		File.Delete(prefs);
 	}
 
+	protected static readonly string[] pluses = { "plus_coin_count", "plus_coin_timing", "plus_coin_per", "plus_intrest_timing", "plus_intrest_per" };
+
 	protected static Data data => GameManager.manager.data;
 	protected string Output => output.ToString();
 
