@@ -86,8 +86,8 @@ namespace UnityEngine
 			frame = 0;
 			quitting = false;
 			Input.pressed.Clear();
-			Input.Next();
-			Input.Next();
+			Input.held.Clear();
+			Input.up.Clear();
 			Screen.SetResolution(720, 1280, true);
 			PlayerPrefs.prefs = null;
 			Random.generator = new System.Random(0);
