@@ -151,6 +151,10 @@ namespace DG.Tweening
 			{
 				end = start + end;
 			}
+			if (path != null)
+			{
+				path = new[] { start }.Concat(path).ToArray();
+			}
 		}
 
 		internal override void Apply(float fraction)
@@ -162,7 +166,7 @@ namespace DG.Tweening
 		// A Catmull-Rom curve from the start through the waypoints, its ends doubled as controls.
 		Vector3 PathPoint(float t)
 		{
-			Vector3[] p = new[] { start }.Concat(path).ToArray();
+			Vector3[] p = path;
 			int segments = p.Length - 1;
 			int i = Math.Min((int)(t * segments), segments - 1);
 			float u = t * segments - i;
