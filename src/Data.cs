@@ -472,7 +472,7 @@ public class Data
 
 	//コインのタイプを取得
 	public eCoinType GetCoinType(){
-		int rodom	= UnityEngine.Random.Range(0,99);
+		int rodom	= UnityEngine.Random.Range(0,100);
 		int wk		= tCOIN_PER[status.coin_per,(int)eCoinType.Coin_1];
 		if( rodom < wk ){			return eCoinType.Coin_1;		}		//1円
 		wk			+= tCOIN_PER[status.coin_per,(int)eCoinType.Coin_5];
