@@ -17,7 +17,7 @@ public class Bank : MonoBehaviour {
 			Max
 		}
 	}
-	public PassBookLineText[] bankbook_line = new PassBookLineText[22];
+	public PassBookLineText[] bankbook_line = new PassBookLineText[Data.BANKBOOK_LINE_MAX];
 
 	public Text money_depojit_time;
 	public Text money_stoc;
@@ -56,7 +56,7 @@ public class Bank : MonoBehaviour {
 
 	public void Start () {
 		// 通帳の行オブジェクトを登録
-		for(int i=0; i<22; ++i) {
+		for(int i=0; i<Data.BANKBOOK_LINE_MAX; ++i) {
 			for(int j=0; j<(int)PassBookLineText.eType.Max; ++j) {
 				var text_obj  = transform.Find("OpnePassBook/BankBookText" + (i+1) + "_" + (j+1)).gameObject;
 				bankbook_line[i].texts[j] = text_obj.GetComponent<Text>();
@@ -207,7 +207,7 @@ public class Bank : MonoBehaviour {
 		while(true) {
 			// 通帳印刷
 			// 通帳出力の配列の添え字を指定してるよ
-			for(int line = passbook_index; line < 22 && line < GameManager.manager.data.passbook.line_list.Count; ++line) {
+			for(int line = passbook_index; line < Data.BANKBOOK_LINE_MAX && line < GameManager.manager.data.passbook.line_list.Count; ++line) {
 				string[] texts = GetLineText(line);
 				for(int j = 0; j < texts.Length; ++j) {
 					for(int i = 0; i < texts[j].Length; ++i) {
@@ -221,7 +221,7 @@ public class Bank : MonoBehaviour {
 				}
 			}
 
-			if(GameManager.manager.data.passbook.line_list.Count > 22) {
+			if(GameManager.manager.data.passbook.line_list.Count > Data.BANKBOOK_LINE_MAX) {
 				// 通帳が一杯になった
 				// 通帳に載ってる行だけ消してリストに残ってる項目を0番目から並べ直す。
 				GameManager.manager.data.passbook.UpdateLine ();
@@ -317,7 +317,7 @@ public class Bank : MonoBehaviour {
 	}
 	
 	void ClearPassbook () {
-		for(int i=0; i<22; ++i) {
+		for(int i=0; i<Data.BANKBOOK_LINE_MAX; ++i) {
 			for(int j=0; j<(int)PassBookLineText.eType.Max; ++j) {
 				bankbook_line[i].texts[j].text = string.Empty;
 			}

@@ -67,7 +67,7 @@ public class GameManager : MonoBehaviour {
     private void Start()
 	{
 		//Coinの初期化
-		for(int i=0;i<100;i++)
+		for(int i=0;i<Data.COIN_MAX;i++)
 		{
 			// Coins are found by name, Imagecoin1 through Imagecoin100, so the scene must hold all
 			// hundred of them.
@@ -250,7 +250,7 @@ public class GameManager : MonoBehaviour {
 	{
         // This cap matches the max check in StatusCoinCountUpdata, so the button turns to max
         // exactly when further pushes are refused.
-        if (manager.data.status.coin_count < 100 && manager.data.reminder_point > 0)
+        if (manager.data.status.coin_count < Data.COIN_MAX && manager.data.reminder_point > 0)
         {
             Manager.sound.TapSound();
             manager.data.StatusCoinCountPlus();
@@ -269,7 +269,7 @@ public class GameManager : MonoBehaviour {
 	{
         // Spawn time counts down, so this guard is a floor: pushes stop once it is 6 seconds or
         // less.
-        if (manager.data.status.coin_time > 6 && manager.data.reminder_point > 0)
+        if (manager.data.status.coin_time > Data.REMIDER_TIME_MIN && manager.data.reminder_point > 0)
         {
             Manager.sound.TapSound();
             manager.data.StatusCoinTimingPlus();
@@ -281,7 +281,7 @@ public class GameManager : MonoBehaviour {
 	//制限以内
 	public void StatusCoinTypePerPush()
 	{
-        if (manager.data.status.coin_per < 140 && manager.data.reminder_point > 0)
+        if (manager.data.status.coin_per < Data.COIN_TYPE_PER_MAX && manager.data.reminder_point > 0)
         {
             Manager.sound.TapSound();
             manager.data.StatusCoinTypePrePlus();
@@ -296,7 +296,7 @@ public class GameManager : MonoBehaviour {
 	/// </summary>
 	public void StatusIntrestTimingPush()
 	{
-        if (manager.data.status.interest_timing > 10 && manager.data.reminder_point > 0)
+        if (manager.data.status.interest_timing > Data.INTREST_TIMING_MIN && manager.data.reminder_point > 0)
         {
             Manager.sound.TapSound();
             manager.data.StatusIntrestTimingPlus();
@@ -307,7 +307,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void StatusIntrestPerPush()
 	{
-        if (manager.data.status.interest_per < 10 && manager.data.reminder_point > 0)
+        if (manager.data.status.interest_per < Data.INTREST_PER_MAX && manager.data.reminder_point > 0)
         {
             Manager.sound.TapSound();
             manager.data.StatusIntrestPerPlus();
@@ -347,7 +347,7 @@ public class GameManager : MonoBehaviour {
 	public void StatusCoinCountUpdata()
 	{
 		status_coin_max_text.text = string.Empty + manager.data.status.coin_count +"枚";
-        if (manager.data.status.coin_count >= 100)
+        if (manager.data.status.coin_count >= Data.COIN_MAX)
         {
             plus_button[0].GetComponent<Image>().sprite = status_max;
         }
@@ -356,7 +356,7 @@ public class GameManager : MonoBehaviour {
 	public void StatusCoinTimingUpdata()
 	{
 		status_coin_timing_text.text = string.Empty + manager.data.status.coin_time.ToString("0.0")+"秒";
-        if (manager.data.status.coin_time <= 6)
+        if (manager.data.status.coin_time <= Data.REMIDER_TIME_MIN)
         {
             plus_button[1].GetComponent<Image>().sprite = status_max;
         }
@@ -371,7 +371,7 @@ public class GameManager : MonoBehaviour {
 		status_coin_per_text[3].text = string.Empty + Data.tCOIN_PER[manager.data.status.coin_per,3] +"%";
 		status_coin_per_text[4].text = string.Empty + Data.tCOIN_PER[manager.data.status.coin_per,4] +"%";
 		status_coin_per_text[5].text = string.Empty + Data.tCOIN_PER[manager.data.status.coin_per,5] +"%";
-        if (manager.data.status.coin_per >= 140)
+        if (manager.data.status.coin_per >= Data.COIN_TYPE_PER_MAX)
         {
             plus_button[2].GetComponent<Image>().sprite = status_max;
         }
@@ -380,7 +380,7 @@ public class GameManager : MonoBehaviour {
 	public void StatusIntrestTimingUpdata()
 	{
 		status_intrest_timing_text.text = "入金" +manager.data.status.interest_timing +"回";
-        if (manager.data.status.interest_timing <= 10)
+        if (manager.data.status.interest_timing <= Data.INTREST_TIMING_MIN)
         {
             plus_button[3].GetComponent<Image>().sprite = status_max;
         }
@@ -389,7 +389,7 @@ public class GameManager : MonoBehaviour {
 	public void StatusIntrestPerUpdata()
 	{
 		status_intrest_per_text.text = string.Empty + manager.data.status.interest_per.ToString("0.0") +"%";
-        if (manager.data.status.interest_per >= 10)
+        if (manager.data.status.interest_per >= Data.INTREST_PER_MAX)
         {
             plus_button[4].GetComponent<Image>().sprite = status_max;
         }
@@ -398,7 +398,7 @@ public class GameManager : MonoBehaviour {
     public void LvUpdata()
     {
         // At level 540 or above, the level and next-balance fields switch to fixed text.
-        if (manager.data.Level >= 540)
+        if (manager.data.Level >= Data.LEVEL_MAX)
         {
             status_level_text.text = "MAX";
             next_balance_text.text = "COMPLEAT";
