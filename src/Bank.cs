@@ -124,7 +124,7 @@ public class Bank : MonoBehaviour {
 		// 通帳行追加
 		GameManager.manager.data.passbook.AddLine( print_time, passbooktype, deposit, GameManager.manager.data.bank_balance );
 		if(intrest_state == true) {
-			int intrest = (int)((float)GameManager.manager.data.bank_balance * (GameManager.manager.data.status.interest_per / 100f) ) ;
+			int intrest = (int)(GameManager.manager.data.bank_balance * (GameManager.manager.data.status.interest_per / 100f) ) ;
 			GameManager.manager.data.AddBalance(intrest);
 			GameManager.manager.data.passbook.AddLine( print_time, Data.Passbook.Line.eTYPE.INTEREST, intrest, GameManager.manager.data.bank_balance);
 			passbook_index = GameManager.manager.data.passbook.line_list.Count-2;
@@ -212,7 +212,7 @@ public class Bank : MonoBehaviour {
 				for(int j = 0; j < texts.Length; ++j) {
 					for(int i = 0; i < texts[j].Length; ++i) {
 						Manager.sound.PrintSound();
-						bankbook_line[line].texts[j].text = (string.Format("{0:#,0}", texts[j].Substring(0,i+1))).PadRight(texts[j].Length);
+						bankbook_line[line].texts[j].text = texts[j].Substring(0,i+1).PadRight(texts[j].Length);
 						string charctor = texts[j].Substring(i, 1);
 						if(charctor.Equals(" ") == false) {
 							yield return new WaitForSeconds(0.1f);
@@ -287,10 +287,8 @@ public class Bank : MonoBehaviour {
 	}
 
 	string SetPrintTime () {
-		string print_time = ""
-							+ string.Format("{0:D2}",System.DateTime.Now.Month) + "-"
-							+ string.Format("{0:D2}",System.DateTime.Now.Day) + "";
-		return print_time;
+		return string.Format("{0:D2}",System.DateTime.Now.Month) + "-"
+			+ string.Format("{0:D2}",System.DateTime.Now.Day);
 	}
 	
 	string SetPrintDepositState (int i) {
@@ -307,13 +305,11 @@ public class Bank : MonoBehaviour {
 	}
 
 	string SetPrintDeposit (int i) {
-		var print_deposit = ("＊" + string.Format("{0:#,0}", i)).PadLeft(14);
-		return print_deposit;
+		return ("＊" + string.Format("{0:#,0}", i)).PadLeft(14);
 	}
 
 	string SetPrintBalance (long i) {
-		string print_balance = ("＊" + string.Format("{0:#,0}", i)).PadLeft(14);
-		return print_balance;
+		return ("＊" + string.Format("{0:#,0}", i)).PadLeft(14);
 	}
 	
 	void ClearPassbook () {

@@ -450,12 +450,9 @@ public class Data
 	}
 	//現在時間と前回のセーブ時間の差を計算(sec)
 	public int	GetSystemDiffTime(){
-		int diff_time	= 0;
-		long prev_time;
-		prev_time		= long.Parse( PlayerPrefs.GetString( ID_PREV_SYSTEM_TIME, (DateTime.Now.Ticks / TimeSpan.TicksPerSecond).ToString() ) );			//前回
+		long prev_time		= long.Parse( PlayerPrefs.GetString( ID_PREV_SYSTEM_TIME, (DateTime.Now.Ticks / TimeSpan.TicksPerSecond).ToString() ) );			//前回
 		long now_time		= DateTime.Now.Ticks / TimeSpan.TicksPerSecond;     	//現在
-		diff_time			= (int)( now_time - prev_time );	//差分を求める
-		return diff_time;
+		return (int)( now_time - prev_time );	//差分を求める
 	}
 
 
@@ -542,7 +539,7 @@ public class Data
 	}
 	//残高に入金額を加算
 	public void AddBalance( int deposit ){
-		bank_balance	= (long)(bank_balance + deposit);
+		bank_balance	= bank_balance + deposit;
 		if( bank_balance > BALANCE_MAX ){
 			bank_balance	= BALANCE_MAX - 1;
 		}
