@@ -12,7 +12,7 @@ using UnityEngine.UI;
 public class Utils
 {
 	/// <summary>
-	/// Sprites the setting.
+	/// Sets the sprite.
 	/// </summary>
 	/// <param name="image">Image.</param>
 	/// <param name="sprite">Sprite.</param>
