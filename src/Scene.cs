@@ -66,7 +66,7 @@ public static class Scene
 		bank_anim.AddClip(Clip(0.5f, "OpenPassbookAnimEnd"), "DisplayPassbook");
 		bank_anim.AddClip(new AnimationClip(), "VideoSet");
 		bank.open_passbook = AddButton("OpnePassBook", bank.RemovePassbook, bank.transform).image;
-		for(int i = 0; i < 22; i++)
+		for(int i = 0; i < Data.BANKBOOK_LINE_MAX; i++)
 		{
 			bank.bankbook_line[i] = new Bank.PassBookLineText();
 			for(int j = 0; j < (int)Bank.PassBookLineText.eType.Max; j++)
@@ -91,7 +91,7 @@ public static class Scene
 
 		AnimationClip coin_create = new AnimationClip();
 		AnimationClip tap_coin = Clip(0.2f, "DoCoinMove");
-		for(int i = 1; i <= 100; i++)
+		for(int i = 1; i <= Data.COIN_MAX; i++)
 		{
 			Coin coin = Add<Coin>("Imagecoin" + i);
 			coin.gameObject.AddComponent<Image>();
